@@ -30,8 +30,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
 		SoundInit ();
 		MusicInit ();
 
-        // UpdateVolumeStats reads currentAudoSourceMusic, and nothing shown here assigns it before
-        // this call.
+        // UpdateVolumeStats reads currentAudoSourceMusic, which MusicInit assigns.
         UpdateVolumeStats();
     }
 
@@ -43,7 +42,9 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
 
     private void MusicInit()
     {
-
+        m_audioSourceMain = NewAudioSource(gameObject, "Music", 500, 500, maxMusicVolume, SingletonPrefab<GameConstructor>.Instance.musicMain, true, true, true, false);
+        m_audioSourceMain.enabled = true;
+        currentAudoSourceMusic = m_audioSourceMain;
     }
 
     public void PlayMenuClickSound(){
