@@ -115,7 +115,7 @@ public static class Shell
         }
     }
 
-    private static bool IsOpen(WindowPopup window)
+    public static bool IsOpen(WindowPopup window)
     {
         return window.animator.triggers.LastOrDefault(t => t == window.showTriggerKey || t == window.closeTriggerKey) == window.showTriggerKey;
     }

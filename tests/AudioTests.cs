@@ -11,7 +11,7 @@ public class AudioTests : IDisposable
 
 
     [Fact]
-    public void SoundMusicManager_StartsItsMusicAtTheSavedLevelAndFollowsTheSwitch()
+    public void SoundMusicManager_StartsItsMusicAtTheSavedLevelFollowsTheSwitchAndKeepsIt()
     {
         game.Launch();
         game.Type("toggle SoundMusicToggle");
@@ -26,5 +26,11 @@ public class AudioTests : IDisposable
         game.Type("toggle SoundMusicToggle");
         Assert.Equal(0.6f, music.volume);
         Assert.Equal(1f, AudioListener.volume);
+
+        game.Type("toggle SoundMusicToggle");
+        game.Launch();
+        Assert.False(UnityEngine.Object.FindObjectOfType<UnityEngine.UI.Toggle>().isOn);
+        Assert.True(UnityEngine.Object.FindObjectOfType<SoundMusic_SFXToggle>().inactivePart.activeSelf);
+        Assert.Equal(0f, SoundMusicManager.Instance.transform.FindChild("Music").GetComponent<AudioSource>().volume);
     }
 }
