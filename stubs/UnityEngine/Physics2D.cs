@@ -206,11 +206,11 @@ namespace UnityEngine
             Bounds bounds = box.bounds;
             Vector2 c = circle.center;
             point = new Vector2(Mathf.Clamp(c.x, bounds.min.x, bounds.max.x), Mathf.Clamp(c.y, bounds.min.y, bounds.max.y));
-            Vector2 out_ = c - point;
-            float length = out_.magnitude;
+            Vector2 away = c - point;
+            float length = away.magnitude;
             if (length > 0f)
             {
-                normal = out_ / length;
+                normal = away / length;
                 depth = circle.radius - length;
             }
             else
