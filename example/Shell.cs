@@ -165,7 +165,8 @@ public static class Shell
         SoundManager.Instance.soundMixer.audioMixer.GetFloat("soundVolume", out sound);
         Console.WriteLine("mixer: musicVolume " + music + " dB, soundVolume " + sound + " dB, listener " + AudioListener.volume);
         Console.WriteLine("switches: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>()
-            .Where(b => b.GetType().GetField("activePart") != null)
-            .Select(b => b.name + " " + (((GameObject)b.GetType().GetField("activePart").GetValue(b)).activeSelf ? "on" : "off"))));
+            .Select(b => new { b.name, field = b.GetType().GetField("activePart"), behaviour = b })
+            .Where(s => s.field != null)
+            .Select(s => s.name + " " + (((GameObject)s.field.GetValue(s.behaviour)).activeSelf ? "on" : "off"))));
     }
 }
