@@ -13,7 +13,7 @@ public class PulsatorManager : Singleton<PulsatorManager>
 		{
 			// Animators that are not initialised are skipped.
 			if (animatorsPulse [i].isInitialized) {
-				animatorsPulse [i].PlayInFixedTime (0);
+				animatorsPulse [i].PlayInFixedTime (0, -1, 0f);
 			}
 		}
 	}

@@ -57,7 +57,13 @@ namespace UnityEngine
             return bools.TryGetValue(name, out value) && value;
         }
 
-        public void PlayInFixedTime(int stateNameHash) { restarts++; }
+        /// <summary>
+        /// Sets the state's time; the default, negative infinity, leaves a playing state where it is.
+        /// </summary>
+        public void PlayInFixedTime(int stateNameHash, int layer = -1, float fixedTime = float.NegativeInfinity)
+        {
+            if (!float.IsNegativeInfinity(fixedTime)) restarts++;
+        }
 
         internal void Advance(float deltaTime)
         {
