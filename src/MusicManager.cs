@@ -105,7 +105,7 @@ public class MusicManager : Singleton<MusicManager>{
         while (i <= 1f) {
 			i += step * Time.deltaTime;
             currentAudoSourceMusic.volume = Mathf.Lerp(start, end, i);
-			yield return new WaitForSeconds(step * Time.deltaTime);
+			yield return null;
 		}
     }
 

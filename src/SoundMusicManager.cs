@@ -116,7 +116,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
         while (i <= 1f) {
 			i += step * Time.deltaTime;
 			currentAudoSourceMusic.volume = Mathf.Lerp(start, end, i);
-			yield return new WaitForSeconds(step * Time.deltaTime);
+			yield return null;
 		}
     }
 

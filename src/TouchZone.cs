@@ -11,12 +11,12 @@ public class TouchZone : MonoBehaviour
 	/// <summary>
 	/// Keyed by pointerId, so each finger is tracked apart.
 	/// </summary>
-	private Dictionary<int, Vector3> touchStore = new Dictionary<int, Vector3>();
+	private OrderedDictionary<int, Vector3> touchStore = new OrderedDictionary<int, Vector3>();
 
 	BasePlayer player;
 
 	void Awake () {
-		touchStore = new Dictionary<int, Vector3> ();
+		touchStore = new OrderedDictionary<int, Vector3> ();
 	}
 
 	public void SetZoneForPlayer(BasePlayer _player)
@@ -41,7 +41,7 @@ public class TouchZone : MonoBehaviour
 			touchStore.Add (key, worldPos);
 		}
 
-		// Always true after an add; First() on a Dictionary relies on enumeration order.
+		// Always true after an add; First() is the earliest finger still down.
 		if (touchStore.Count > 0)
 		{
 			((Player)player).OnTochDown (touchStore.First().Value);
