@@ -15,13 +15,13 @@ public class GoalCollider : MonoBehaviour
       // ignored.
       if (GameplayManager.Instance.hudState == HudState.Play)
       {
-         if (collision.CompareTag("Puck"))
+         if (collision.CompareTag(GameTags.Puck))
          {
             SoundManager.Instance.PlayGoalSound();
 
             goalColliderAnimator.SetTrigger("Goal");
             // Vibration is on unless it has been saved as off.
-            if(PlayerPrefsX.GetBool("VIBRO_ON", true))
+            if(PlayerPrefsX.GetBool(Vars.VIBRO_ON, true))
             {
 				Handheld.Vibrate();
             }

@@ -30,7 +30,7 @@ public class MusicManager : Singleton<MusicManager>{
     private void Start()
     {
         SetMainMusic();
-        timePulse = 0.5f;
+        timePulse = AudiMixerVars.pulseFrequency;
         m_audioSourceMain.clip = SingletonPrefab<GameConstructor>.Instance.musicMain;
         m_audioSourceMain.Play();
     }
@@ -45,16 +45,16 @@ public class MusicManager : Singleton<MusicManager>{
             if (timePulse <= 0)
             {
                 PulsatorManager.Instance.PulseInterface();
-                timePulse = 0.5f;
+                timePulse = AudiMixerVars.pulseFrequency;
             }
         }
     }
 
     public void UpdateMusicStatus()
     {
-        bool isMusicOn = PlayerPrefsX.GetBool("MUSIC_ON", true);
+        bool isMusicOn = PlayerPrefsX.GetBool(Vars.MUSIC_ON, true);
         // "musicVolume" must be exposed on the mixer; -13 dB when on, -80 dB treated as silent.
-        musicMixer.audioMixer.SetFloat("musicVolume", isMusicOn ? -13f : -80f);
+        musicMixer.audioMixer.SetFloat("musicVolume", isMusicOn ? AudiMixerVars.MUSIC_DB : AudiMixerVars.MUTE);
 
         for (int i = 0; i < toggleSpriteses.Length; i++)
         {
@@ -67,7 +67,7 @@ public class MusicManager : Singleton<MusicManager>{
     /// </summary>
     private float GetVolumeMusic()
     {
-        return PlayerPrefsX.GetBool("MUSIC_ON", true) ? 1f : 0f;
+        return PlayerPrefsX.GetBool(Vars.MUSIC_ON, true) ? 1f : 0f;
     }
 
 	public void SetMainMusic()

@@ -12,12 +12,12 @@ public class Music_SFXToggle : MonoBehaviour
 
     void Start()
     {
-        this.InitView(PlayerPrefsX.GetBool("MUSIC_ON", true));
+        this.InitView(PlayerPrefsX.GetBool(Vars.MUSIC_ON, true));
     }
 
     public void SetMusic(bool isOn)
     {
-        PlayerPrefsX.SetBool("MUSIC_ON", isOn);
+        PlayerPrefsX.SetBool(Vars.MUSIC_ON, isOn);
         SoundManager.Instance.PlayMenuClickSound();
         MusicManager.Instance.UpdateMusicStatus();
     }

@@ -96,7 +96,7 @@ public class PuckScript : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D collision)
     {
-		if (collision.collider.CompareTag("Player"))
+		if (collision.collider.CompareTag(GameTags.Player))
 		{
 			// Extra check to compensate for collider wide touching
 			if (Time.realtimeSinceStartup - lastTimeParticle > 0.3f)
@@ -110,7 +110,7 @@ public class PuckScript : MonoBehaviour {
 				SoundManager.Instance.PlayPuckHitSound();
 			}
 		} 
-		else if (collision.collider.CompareTag ("Borders"))
+		else if (collision.collider.CompareTag (GameTags.Border))
 		{
 			// play sound puck hits playzone
 			SoundManager.Instance.PlayBorderSound();

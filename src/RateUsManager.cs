@@ -14,7 +14,7 @@ public class RateUsManager : Singleton<RateUsManager>
 	{
 		// The counter stops rising once it reaches the threshold; with the default 5, the buttons
 		// first show on the sixth launch.
-		int countStartingApp = PlayerPrefsX.GetInt ("COUNT_STARTING_APP", 0);
+		int countStartingApp = PlayerPrefsX.GetInt (Vars.COUNT_STARTING_APP, 0);
 		if (countStartingApp >= startingAppForRateUS)
 		{
 			for (int i = 0; i < visibleButtons.Length; i++)
@@ -29,7 +29,7 @@ public class RateUsManager : Singleton<RateUsManager>
 			}
 
 			countStartingApp++;
-			PlayerPrefsX.SetInt ("COUNT_STARTING_APP", countStartingApp);
+			PlayerPrefsX.SetInt (Vars.COUNT_STARTING_APP, countStartingApp);
 		}
 	}
 

@@ -65,14 +65,14 @@ public class SoundManager : Singleton<SoundManager> {
     public void UpdateSoundStats()
     {
         // The variable is named music_ON but it reads the SOUND_ON key.
-        bool music_ON = PlayerPrefsX.GetBool("SOUND_ON", true);
+        bool music_ON = PlayerPrefsX.GetBool(Vars.SOUND_ON, true);
 
         // Mixer volume in dB: 0 is full, -80 is treated as silent, and in a game it drops to -12.
-        float newValue = music_ON ? 0 : -80f;
+        float newValue = music_ON ? AudiMixerVars.SOUND_MENU_DB : AudiMixerVars.MUTE;
         // GameplayManager must exist when this runs, since Start and toggles call it.
         if (Singleton<GameplayManager>.Instance.InGame())
         {
-            newValue = music_ON ? -12f : -80f;
+            newValue = music_ON ? AudiMixerVars.SOUND_GAME_DB : AudiMixerVars.MUTE;
         }
         // "soundVolume" must be an exposed parameter on the mixer.
         soundMixer.audioMixer.SetFloat("soundVolume", newValue); ;

@@ -11,7 +11,7 @@ public class Sound_SFXToggle : MonoBehaviour
 
     void Start()
     {
-        InitView(PlayerPrefsX.GetBool("SOUND_ON", true));
+        InitView(PlayerPrefsX.GetBool(Vars.SOUND_ON, true));
     }
 
     /// <summary>
@@ -19,7 +19,7 @@ public class Sound_SFXToggle : MonoBehaviour
     /// </summary>
     public void SetSound(bool isOn)
     {
-        PlayerPrefsX.SetBool("SOUND_ON", isOn);
+        PlayerPrefsX.SetBool(Vars.SOUND_ON, isOn);
         Singleton<SoundManager>.Instance.UpdateSoundStats();
         Singleton<SoundManager>.Instance.PlayMenuClickSound();
     }
