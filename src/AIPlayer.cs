@@ -11,7 +11,7 @@ public class AIPlayer : BasePlayer
    /// <summary>
    /// While true, the next time the puck leaves the chase band a new random x offset is drawn.
    /// </summary>
-   private bool isFirstTimeOpponentsHals = false;
+   private bool isFirstTimeOpponentsHalf = false;
    private float offsetXFromTarget;
    private Vector3 targetPos;
 
@@ -20,7 +20,7 @@ public class AIPlayer : BasePlayer
    public override void Awake()
    {
       base.Awake();
-      isFirstTimeOpponentsHals = true;
+      isFirstTimeOpponentsHalf = true;
    }
 
    public void SetPuck(Transform _puck)
@@ -49,9 +49,9 @@ public class AIPlayer : BasePlayer
       {
 		 if(puck.position.y < 0f)
 		 {
-			if (isFirstTimeOpponentsHals)
+			if (isFirstTimeOpponentsHalf)
 			{
-				isFirstTimeOpponentsHals = false;
+				isFirstTimeOpponentsHalf = false;
 				offsetXFromTarget = Random.Range(-1f, 1f);
 			}
 
@@ -62,7 +62,7 @@ public class AIPlayer : BasePlayer
 		 else if(puck.position.y <= 4.1f)
 		 {
 			// Chase band: aims straight at the puck, clamped to this paddle's half.
-			isFirstTimeOpponentsHals = true;
+			isFirstTimeOpponentsHalf = true;
 
 			targetPos = new Vector3(
 				 Mathf.Clamp(puck.position.x, boundary.left.x, boundary.right.x), Mathf.Clamp(puck.position.y, boundary.down.y, boundary.up.y)
@@ -70,9 +70,9 @@ public class AIPlayer : BasePlayer
 		 }
 		 else if(puck.position.y > 4.1f)
 		 {
-			if (isFirstTimeOpponentsHals)
+			if (isFirstTimeOpponentsHalf)
 			{
-				isFirstTimeOpponentsHals = false;
+				isFirstTimeOpponentsHalf = false;
 				offsetXFromTarget = Random.Range(-1f, 1f);
 			}
 

@@ -47,7 +47,7 @@ public class Gamefield : Singleton<Gamefield> {
    private int scorePlayerTop;
    private List<BasePlayer> players;
    private List<BasePlayer> touchPlayerList = new List<BasePlayer>();
-   private Dictionary<Touch, BasePlayer> toouchBasePlayers = new Dictionary<Touch, BasePlayer>();
+   private Dictionary<Touch, BasePlayer> touchBasePlayers = new Dictionary<Touch, BasePlayer>();
 
    [HideInInspector]
    public PuckScript puckScript;

@@ -87,8 +87,7 @@ using System.Collections.Generic;
                         }
                     }
 
-                    // Reciprocal of the width, even though the name says height.
-                    float uiElementHeight = 1f / (topX - bottomX);
+                    float uiElementWidth = 1f / (topX - bottomX);
 
                     UIVertex uiVertex = new UIVertex();
 
@@ -97,7 +96,7 @@ using System.Collections.Generic;
                             helper.PopulateUIVertex(ref uiVertex, i);
 
                         uiVertex.color = Color32.Lerp(EndColor, StartColor,
-                            ((uiVertex.position.x - bottomX) * uiElementHeight) - Offset);
+                            ((uiVertex.position.x - bottomX) * uiElementWidth) - Offset);
                             helper.SetUIVertex(uiVertex, i);
                         }
                     }

@@ -13,7 +13,7 @@ public class MusicManager : Singleton<MusicManager>{
     
     public float duratuinFaderEffect = 0.3f;
 	private AudioSource m_audioSourceMain;
-    private AudioSource currentAudoSourceMusic;
+    private AudioSource currentAudioSourceMusic;
     public Music_SFXToggle[] toggleSpriteses;
     
     private float timePulse;
@@ -72,9 +72,9 @@ public class MusicManager : Singleton<MusicManager>{
 
 	public void SetMainMusic()
 	{
-		currentAudoSourceMusic = m_audioSourceMain;
+		currentAudioSourceMusic = m_audioSourceMain;
 		
-        currentAudoSourceMusic.enabled = true;
+        currentAudioSourceMusic.enabled = true;
 
         UpdateMusicStatus();
     }
@@ -104,7 +104,7 @@ public class MusicManager : Singleton<MusicManager>{
 
         while (i <= 1f) {
 			i += step * Time.deltaTime;
-            currentAudoSourceMusic.volume = Mathf.Lerp(start, end, i);
+            currentAudioSourceMusic.volume = Mathf.Lerp(start, end, i);
 			yield return null;
 		}
     }

@@ -44,18 +44,18 @@ public class PuckScript : MonoBehaviour {
         // The playfield is taken as the orthographic camera view centred on the origin:
         // half-height is orthographicSize, half-width is that times the aspect ratio.
         float camHeight = Camera.main.orthographicSize;
-        float camWeight = camHeight * Camera.main.aspect;
+        float camWidth = camHeight * Camera.main.aspect;
         Vector3 cachedPos = gameObject.transform.position;
 
         // With radius 0.5 the edge band starts 0.575 units inside each side of the view.
-        float xPuckOfssetFromBorder = 1.15f * GetRadius();
-        float xPosWithOffsetFromBorder = camWeight - xPuckOfssetFromBorder;
-        float yPosWithOffsetFromBorder = camHeight - xPuckOfssetFromBorder;
+        float puckOffsetFromBorder = 1.15f * GetRadius();
+        float xPosWithOffsetFromBorder = camWidth - puckOffsetFromBorder;
+        float yPosWithOffsetFromBorder = camHeight - puckOffsetFromBorder;
 
         // offset for goal bound
-        float xPuckOfssetFromBorder2 = 1.5f * GetRadius();
-        float xPosWithOffsetFromBorder2 = camWeight - xPuckOfssetFromBorder2;
-        float yPosWithOffsetFromBorder2 = camHeight - xPuckOfssetFromBorder2;
+        float puckOffsetFromBorder2 = 1.5f * GetRadius();
+        float xPosWithOffsetFromBorder2 = camWidth - puckOffsetFromBorder2;
+        float yPosWithOffsetFromBorder2 = camHeight - puckOffsetFromBorder2;
 
         // A push is only applied when the velocity along that axis is below minVelocityOnEdge, so
         // a puck already moving off the edge is left alone.

@@ -64,22 +64,21 @@ public class SoundManager : Singleton<SoundManager> {
 
     public void UpdateSoundStats()
     {
-        // The variable is named music_ON but it reads the SOUND_ON key.
-        bool music_ON = PlayerPrefsX.GetBool(Vars.SOUND_ON, true);
+        bool sound_ON = PlayerPrefsX.GetBool(Vars.SOUND_ON, true);
 
         // Mixer volume in dB: 0 is full, -80 is treated as silent, and in a game it drops to -12.
-        float newValue = music_ON ? AudiMixerVars.SOUND_MENU_DB : AudiMixerVars.MUTE;
+        float newValue = sound_ON ? AudiMixerVars.SOUND_MENU_DB : AudiMixerVars.MUTE;
         // GameplayManager must exist when this runs, since Start and toggles call it.
         if (Singleton<GameplayManager>.Instance.InGame())
         {
-            newValue = music_ON ? AudiMixerVars.SOUND_GAME_DB : AudiMixerVars.MUTE;
+            newValue = sound_ON ? AudiMixerVars.SOUND_GAME_DB : AudiMixerVars.MUTE;
         }
         // "soundVolume" must be an exposed parameter on the mixer.
         soundMixer.audioMixer.SetFloat("soundVolume", newValue); ;
 
         for (int i = 0; i < toggles.Length; i++)
         {
-            toggles[i].InitView(music_ON);
+            toggles[i].InitView(sound_ON);
         }
     }
 

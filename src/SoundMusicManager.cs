@@ -20,7 +20,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
     public float duratuinFaderEffect = 0.3f;
     private AudioSource m_audioSourceSound;
     private AudioSource m_audioSourceMain;
-    private AudioSource currentAudoSourceMusic;
+    private AudioSource currentAudioSourceMusic;
 	private int currentIndexTrack;
 
 	protected override void Awake()
@@ -30,7 +30,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
 		SoundInit ();
 		MusicInit ();
 
-        // UpdateVolumeStats reads currentAudoSourceMusic, which MusicInit assigns.
+        // UpdateVolumeStats reads currentAudioSourceMusic, which MusicInit assigns.
         UpdateVolumeStats();
     }
 
@@ -44,7 +44,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
     {
         m_audioSourceMain = NewAudioSource(gameObject, "Music", 500, 500, maxMusicVolume, SingletonPrefab<GameConstructor>.Instance.musicMain, true, true, true, false);
         m_audioSourceMain.enabled = true;
-        currentAudoSourceMusic = m_audioSourceMain;
+        currentAudioSourceMusic = m_audioSourceMain;
     }
 
     public void PlayMenuClickSound(){
@@ -59,8 +59,8 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
         AudioListener.volume = isOn ? maxSoundVolume : 0;
 
         // The music source ignores listener volume, so its level depends only on GetVolumeMusic.
-        currentAudoSourceMusic.ignoreListenerVolume = true;
-        currentAudoSourceMusic.volume = GetVolumeMusic();
+        currentAudioSourceMusic.ignoreListenerVolume = true;
+        currentAudioSourceMusic.volume = GetVolumeMusic();
 
         // All toggles in the scene are refreshed so several menus stay in sync.
         SoundMusic_SFXToggle[] toggleSprites = FindObjectsOfType<SoundMusic_SFXToggle>();
@@ -78,7 +78,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
     public IEnumerator NextMusic()
     {
         // A fade out only runs when the volume is at least 0.1, so muted music is never faded.
-        if (currentAudoSourceMusic.volume >= 0.1)
+        if (currentAudioSourceMusic.volume >= 0.1)
         {
             yield return StartCoroutine(FadeAudio(duratuinFaderEffect, SoundMusicManager.Fade.Out));
         }
@@ -86,7 +86,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
 
     public IEnumerator FadeIn()
     {
-        if (currentAudoSourceMusic.volume <= 0)
+        if (currentAudioSourceMusic.volume <= 0)
         {
             StartCoroutine(FadeAudio(duratuinFaderEffect, SoundMusicManager.Fade.In));
         }
@@ -95,7 +95,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
 
     public IEnumerator FadeOut()
     {
-        if (currentAudoSourceMusic.volume >= maxMusicVolume)
+        if (currentAudioSourceMusic.volume >= maxMusicVolume)
         {
             StartCoroutine(FadeAudio(duratuinFaderEffect, SoundMusicManager.Fade.Out));
         }
@@ -115,7 +115,7 @@ public class SoundMusicManager : SingletonPrefab<SoundMusicManager>
 
         while (i <= 1f) {
 			i += step * Time.deltaTime;
-			currentAudoSourceMusic.volume = Mathf.Lerp(start, end, i);
+			currentAudioSourceMusic.volume = Mathf.Lerp(start, end, i);
 			yield return null;
 		}
     }

@@ -33,7 +33,7 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// <summary>
         /// The result is returned as a PendingResult rather than directly.
         /// </summary>
-        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient apiClient, bool forceReload);
     }
 
     public interface Stats_LoadPlayerStatsResult : Result
