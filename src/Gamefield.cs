@@ -82,7 +82,7 @@ public class Gamefield : Singleton<Gamefield> {
              "PlayerVsAI", GameAnalytics.Data("Difficulty", GameplayManager.Instance.difficulty));
      }
      else  {
-         GameAnalytics.OnLevelStart("PlayerVsPlayer", (Dictionary<string, object>)null);
+         GameAnalytics.OnLevelStart("PlayerVsPlayer", null);
      }
 
       // Destroys the previous match's objects and resets the scores, with winner set to -1, before

@@ -74,7 +74,7 @@ public class SoundManager : Singleton<SoundManager> {
             newValue = sound_ON ? AudiMixerVars.SOUND_GAME_DB : AudiMixerVars.MUTE;
         }
         // "soundVolume" must be an exposed parameter on the mixer.
-        soundMixer.audioMixer.SetFloat("soundVolume", newValue); ;
+        soundMixer.audioMixer.SetFloat("soundVolume", newValue);
 
         for (int i = 0; i < toggles.Length; i++)
         {

@@ -63,8 +63,7 @@ namespace CyneVik.AeroHockey
         /// </summary>
         public static bool IsNotUIClick()
         {
-            bool status = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
-            return status;
+            return !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
         }
 
         /// <summary>
@@ -93,7 +92,7 @@ namespace CyneVik.AeroHockey
             // Get any corner, which is entirely irrelevant for less-than-90-degree rotations as is the case here
             var bottomLeftCorner = corners[0];
             var sizeDelta = new Vector2(scale.x * rt.rect.size.x, scale.y * rt.rect.size.y);
-            return new Rect((Vector2)bottomLeftCorner, sizeDelta);
+            return new Rect(bottomLeftCorner, sizeDelta);
         }
 
         /// <summary>

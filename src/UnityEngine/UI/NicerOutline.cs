@@ -133,7 +133,7 @@ namespace UnityEngine.UI
             // With best fit, the distance scales by used size over max minus one, e.g. 23 used
             // with max 25 gives 23/24.
             if(text && text.resizeTextForBestFit) {
-                adjust = (float)text.cachedTextGenerator.fontSizeUsedForBestFit/(float)(text.resizeTextMaxSize - 1);
+                adjust = (float)text.cachedTextGenerator.fontSizeUsedForBestFit/(text.resizeTextMaxSize - 1);
             }
 
             float x = effectDistance.x * adjust;
